@@ -93,7 +93,7 @@ public class GridPuzzleManager : MonoBehaviour
         // Draw-and-remove shuffle; the loop runs over a copy because it removes from the list.
         foreach (var itemInGridInfo in gridPuzzlePieces.ToList())
         {
-            int rndIndex = UnityEngine.Random.Range(0, gridPuzzlePieces.Count - 1);
+            int rndIndex = UnityEngine.Random.Range(0, gridPuzzlePieces.Count);
             tmpList.Add(gridPuzzlePieces[rndIndex]);
             gridPuzzlePieces.RemoveAt(rndIndex);
 
