@@ -110,7 +110,7 @@ public static class Program
             return;
         }
         Sprite sprite = t.GetComponent<SpriteRenderer>()?.sprite ?? t.GetComponent<Image>()?.sprite;
-        string line = string.Format(CultureInfo.InvariantCulture, "{0}{1} ({2:0.##}, {3:0.##})", indent, t.name, t.position.x, t.position.y);
+        string line = string.Format(CultureInfo.InvariantCulture, "{0}{1} ({2:0.##}, {3:0.##})", indent, t.name, MathF.Round(t.position.x, 2) + 0f, MathF.Round(t.position.y, 2) + 0f);
         line += sprite != null ? " sprite " + sprite.name : "";
         line += t.GetComponent<TextMeshProUGUI>() is TextMeshProUGUI text ? " text \"" + text.text + "\"" : "";
         line += t.GetComponent<Slider>() is Slider slider ? " value " + slider.value.ToString(CultureInfo.InvariantCulture) : "";

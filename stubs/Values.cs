@@ -63,7 +63,6 @@ namespace UnityEngine
 
         public override bool Equals(object obj) => obj is Vector3 v && this == v;
         public override int GetHashCode() => 0;
-        public override string ToString() => $"({x:0.##}, {y:0.##}, {z:0.##})";
     }
 
     public struct Quaternion

@@ -20,8 +20,8 @@ public class GridTests : Session
         Assert.Equal(16, Grid.Placeholder.Count);
         Assert.Equal(15, Grid.gridPuzzlePieces.Count);
         Assert.Equal("empty", Grid.Placeholder[15].GetChild(0).name);
-        Assert.All(Grid.gridPuzzlePieces, p => Assert.Same(Grid.GridPuzzleSprites[p.MyPlaceHolderIndex], p.GetComponentInChildren()));
-        Assert.Equal(15, Grid.gridPuzzlePieces.Select(p => p.GetComponentInChildren().rect.position).Distinct().Count());
+        Assert.All(Grid.gridPuzzlePieces, p => Assert.Same(Grid.GridPuzzleSprites[p.MyPlaceHolderIndex], p.Tile()));
+        Assert.Equal(15, Grid.gridPuzzlePieces.Select(p => p.Tile().rect.position).Distinct().Count());
         Assert.Contains(Grid.gridPuzzlePieces, p => p.transform.parent != Grid.Placeholder[p.MyPlaceHolderIndex]);
         Assert.Same(Grid.image, Reference_Image.Instance.ref_Image_Obj.sprite.texture);
         Assert.Equal(4, GameManager.Instance.LastSelectMode);
@@ -112,8 +112,8 @@ public class GridTests : Session
     }
 }
 
-static class PieceSprite
+static class GridPieces
 {
     /// <summary>The sprite that a grid piece shows.</summary>
-    public static Sprite GetComponentInChildren(this GridPuzzlePiece piece) => piece.transform.GetChild(0).GetChild(0).GetComponent<Image>().sprite;
+    public static Sprite Tile(this GridPuzzlePiece piece) => piece.transform.GetChild(0).GetChild(0).GetComponent<Image>().sprite;
 }
