@@ -16,7 +16,8 @@ namespace UnityEngine
         static readonly Dictionary<int, Action> builders = new Dictionary<int, Action>();
         static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
         static GameObject mouseTarget;
-        static bool loading, wasPressed;
+        static bool loading;
+        internal static bool wasPressed;
         internal static int requestedScene = -1;
 
         /// <summary>The finger's world point, whether it is down, and the back key for one frame.</summary>
@@ -144,8 +145,6 @@ namespace UnityEngine
             wasPressed = pressed;
             backKey = false;
         }
-
-        internal static bool PressedBefore => wasPressed;
 
         internal static IEnumerable<T> Live<T>(bool includeInactive)
         {

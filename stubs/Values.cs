@@ -172,8 +172,8 @@ namespace UnityEngine
     public static class Input
     {
         public static Vector3 mousePosition => Camera.main.WorldToScreenPoint(Engine.pointer);
-        public static bool GetMouseButtonDown(int button) => Engine.pressed && !Engine.PressedBefore;
-        public static bool GetMouseButtonUp(int button) => !Engine.pressed && Engine.PressedBefore;
+        public static bool GetMouseButtonDown(int button) => Engine.pressed && !Engine.wasPressed;
+        public static bool GetMouseButtonUp(int button) => !Engine.pressed && Engine.wasPressed;
         public static bool GetKeyUp(KeyCode key) => Engine.backKey;
     }
 

@@ -36,8 +36,11 @@ public abstract class Session
     /// <summary>Presses at one world point, moves to another and lifts.</summary>
     protected static void Drag(Vector2 from, Vector2 to)
     {
-        Run(string.Format(CultureInfo.InvariantCulture, "down {0} {1}", from.x, from.y), string.Format(CultureInfo.InvariantCulture, "move {0} {1}", to.x, to.y), "up");
+        Run(At("down", from), At("move", to), "up");
     }
+
+    /// <summary>A pointer command at a world point.</summary>
+    protected static string At(string command, Vector2 point) => string.Format(CultureInfo.InvariantCulture, "{0} {1} {2}", command, point.x, point.y);
 
     /// <summary>What was printed since the last call.</summary>
     protected string Printed()

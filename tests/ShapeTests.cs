@@ -38,7 +38,7 @@ public class MatchingTests : Session
         Assert.Equal(new Vector3(-3, -3, 0), shape.position);
         Assert.Contains("[vibrate]", Printed());
 
-        Run("down -3 -3", string.Format(System.Globalization.CultureInfo.InvariantCulture, "move {0} {1}", SlotOf(0).x, SlotOf(0).y + 0.5f), "wait 0.1");
+        Run("down -3 -3", At("move", SlotOf(0) + new Vector3(0, 0.5f, 0)), "wait 0.1");
         Transform slot = Spawner.emptyPlace.Single(s => s.GetComponent<EmptySlot>().placeholderIndex == 0).transform;
         Assert.Equal(Vector2.one * 1.2f, (Vector2)slot.localScale);
         Run("up");
