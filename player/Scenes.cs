@@ -81,10 +81,10 @@ public static class Scenes
         puzzle.RayLength = 1;
         puzzle.time = 0.3f;
 
-        Reference_Image reference = Add<Reference_Image>("ReferencePanel");
-        reference.Reference_Panel = reference.gameObject;
-        reference.gameObject.AddComponent<Animator>();
-        reference.ref_Image_Obj = Add<Image>("ReferenceImage", reference.transform);
+        Reference_Image reference = Add<Reference_Image>("Reference");
+        reference.Reference_Panel = Make("ReferencePanel", reference.transform);
+        reference.Reference_Panel.AddComponent<Animator>();
+        reference.ref_Image_Obj = Add<Image>("ReferenceImage", reference.Reference_Panel.transform);
         // Just under the bottom-left cell of the 5x5 board; the ray reaches that of the 3x3 one.
         DirectionProbe probe = Add<DirectionProbe>("Probe", null, -2, -3);
         probe.RayLength = 3;

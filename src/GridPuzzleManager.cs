@@ -98,6 +98,17 @@ public class GridPuzzleManager : MonoBehaviour
             gridPuzzlePieces.RemoveAt(rndIndex);
 
         }
+        // With the empty cell fixed last, only an even order of the pieces can be solved, so an
+        // odd one trades the first two.
+        int inversions = 0;
+        for (int i = 0; i < tmpList.Count; i++)
+        {
+            for (int j = i + 1; j < tmpList.Count; j++)
+            {
+                if (tmpList[i].MyPlaceHolderIndex > tmpList[j].MyPlaceHolderIndex) inversions++;
+            }
+        }
+        if (inversions % 2 == 1) tmpList.Reverse(0, 2);
         gridPuzzlePieces = tmpList;
         for (int i = 0; i < gridPuzzlePieces.Count; i++)
         {

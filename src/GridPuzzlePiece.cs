@@ -108,9 +108,9 @@ public class GridPuzzlePiece : MonoBehaviour
 
     private void OnMouseUp()
     {
+        bx2D.enabled = true;
         if(GameManager.Instance.IsGameInterruted) return;
         print("OnMouseUp");
-        bx2D.enabled = true;
 
         // A win is checked on every release, whether or not a piece moved.
         GridPuzzleManager.Instance.CheckPiecesAreSerialised();

@@ -47,6 +47,8 @@ public class MainPiece : MonoBehaviour
         if (GameManager.Instance.IsGameInterruted) return;
         transform.GetComponent<SpriteRenderer>().sortingOrder = 0;
         transform.localScale = Vector2.one;
+        // A piece already placed stays placed, with no second sound or win check.
+        if (isDragging) return;
         if (Vector2.Distance(pieceObject.transform.position, parentObject.position) < 2f)
         {
             // Snapping to local zero is the placed state that TruePosition checks.

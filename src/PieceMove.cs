@@ -48,7 +48,7 @@ public class PieceMove : MonoBehaviour
     }
     void OnMouseDrag()
     {
-        if (GameManager.Instance.IsGameInterruted) return;
+        if (GameManager.Instance.IsGameInterruted || isDragging) return;
         // Reparented while dragging so the piece can be drawn above the rest.
         transform.SetParent(TempObject.transform);
 
@@ -66,7 +66,13 @@ public class PieceMove : MonoBehaviour
     }
     private void OnMouseUp()
     {
-        if (GameManager.Instance.IsGameInterruted) return;
+        // A placed piece stays placed; a drag cut short by a pause goes back to its spawn slot.
+        if (isDragging) return;
+        if (GameManager.Instance.IsGameInterruted)
+        {
+            Retry();
+            return;
+        }
         // ShapeIndex chooses the matching pivot; it must be a valid index into PlaceHolder_Pivot.
         Vector2 distance = spawner.PlaceHolder_Pivot[ShapeIndex].transform.position;
         print(ShapeIndex);
@@ -152,6 +158,7 @@ public class PieceMove : MonoBehaviour
     public void Retry()
     {
         transform.parent = Spawnparent;
+        isDragging = false;
         transform.GetComponent<RectTransform>().sizeDelta = new Vector2(183, 183);
         transform.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
     }

@@ -34,7 +34,7 @@ public class Reference_Image : MonoBehaviour
         // triggers.
         flipflop = !flipflop;
 
-        if (!gameObject.activeSelf) gameObject.SetActive(true);
+        if (!Reference_Panel.activeSelf) Reference_Panel.SetActive(true);
         if (flipflop)
         {
             Animator.SetTrigger("PopUp");

@@ -27,11 +27,14 @@ public class GridTests : Session
         Assert.Equal(4, GameManager.Instance.LastSelectMode);
 
         // Every piece is drawn, the last of the list too: it does not always stay in its own cell.
+        // The order is always an even one, which can be solved.
         bool moved = false;
-        for (int i = 0; i < 8 && !moved; i++)
+        for (int i = 0; i < 8; i++)
         {
             Run("send GridManager Retry", "wait 0.1");
-            moved = Grid.Placeholder[14].GetChild(0).GetComponent<GridPuzzlePiece>().MyPlaceHolderIndex != 14;
+            int[] order = Grid.Placeholder.Take(15).Select(p => p.GetChild(0).GetComponent<GridPuzzlePiece>().MyPlaceHolderIndex).ToArray();
+            moved |= order[14] != 14;
+            Assert.Equal(0, Enumerable.Range(0, 15).Sum(a => order.Skip(a + 1).Count(b => b < order[a])) % 2);
         }
         Assert.True(moved);
     }
@@ -53,6 +56,10 @@ public class GridTests : Session
         Assert.NotEqual(new Vector3(0, 0, 0), left.position);
         Run("wait 2");
         Assert.Equal(new Vector3(0, 0, 0), left.position);
+
+        // A release while paused leaves the piece ready for the next tap.
+        Run("down 0 0", "key Escape", "up", "send PauseMenu SetActive false", "wait 1", "tap -1 0");
+        Assert.Same(Grid.Placeholder[8], left.parent);
     }
 
     [Fact]
@@ -97,10 +104,10 @@ public class GridTests : Session
     public void TheReferenceImageTogglesBetweenPopUpAndPopDown()
     {
         Printed();
-        Run("send ReferencePanel RefrenceImageToggler");
+        Run("send Reference RefrenceImageToggler");
         Assert.True(Find("ReferencePanel").activeSelf);
         Assert.Contains("[animator] PopUp", Printed());
-        Run("send ReferencePanel RefrenceImageToggler");
+        Run("send Reference RefrenceImageToggler");
         Assert.Contains("[animator] PopDown", Printed());
     }
 

@@ -33,7 +33,7 @@ public class JigsawTests : Session
     [Fact]
     public void APieceSnapsToItsOwnPivotAndOtherwiseGoesBack()
     {
-        Choose(0);
+        Choose(1);
         PieceMove piece = TrayPieces[0];
         Transform tray = piece.transform.parent.parent;
         Printed();
@@ -47,6 +47,17 @@ public class JigsawTests : Session
         Assert.Contains("[audio] placed", Printed());
         Assert.NotSame(piece, TrayPieces[0]);
         Assert.Equal(4, TrayPieces.Select(p => p.ShapeIndex).Append(piece.ShapeIndex).Distinct().Count());
+
+        // Pressed again, a placed piece stays and takes no new piece from the tray.
+        Drag(PivotOf(piece), new Vector2(0, 0));
+        Assert.Equal(PivotOf(piece), piece.transform.position);
+        Assert.Equal(4, JigsawSpawner.Instance.InstantiatedObj.Count);
+
+        // A drag cut short by the pause goes back to its slot in the tray.
+        PieceMove next = TrayPieces[1];
+        Run(At("down", next.transform.position), "move 0 0", "key Escape", "up", "send PauseMenu SetActive false");
+        Assert.Same(next.Spawnparent, next.transform.parent);
+        Assert.Equal(next.startPos, next.transform.position);
     }
 
     [Fact]
