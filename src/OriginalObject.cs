@@ -71,6 +71,8 @@ public class OriginalObject : MonoBehaviour
         transform.localScale = Vector2.one;
         GetComponent<SpriteRenderer>().color = new Color(255, 255, 255, 1f);
 
+        // A release in a frame with no physics step still snaps onto the matching slot last touched.
+        if (isDragging == false && EmptySlot != null) OnTriggerStay2D(EmptySlot.GetComponent<Collider2D>());
         if (isDragging == false)
         {
             // A shape that did not snap returns to its start position.
@@ -95,8 +97,9 @@ public class OriginalObject : MonoBehaviour
 
             if (collision.GetComponent<EmptySlot>().placeholderIndex == ObjectIndex)
             {
+                EmptySlot = collision.gameObject;
                 // Snapping needs a matching index, centres under 3 units apart, and the button
-                // released in this physics step.
+                // released in this frame.
                 if (Distance < 3 && Input.GetMouseButtonUp(0))
                 {
                     // The slot's parent then holds the slot and this shape, which is the two-child
@@ -124,7 +127,10 @@ public class OriginalObject : MonoBehaviour
         }
     }
 
-
+    private void OnTriggerExit2D(Collider2D collision)
+    {
+        if (collision.gameObject == EmptySlot) EmptySlot = null;
+    }
 
 
 

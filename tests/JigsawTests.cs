@@ -53,6 +53,12 @@ public class JigsawTests : Session
         Assert.Equal(PivotOf(piece), piece.transform.position);
         Assert.Equal(4, JigsawSpawner.Instance.InstantiatedObj.Count);
 
+        // Sent back by Retry, it can be dragged again.
+        piece.Retry();
+        Run(At("down", piece.transform.position), "move 0 0");
+        Assert.Equal(new Vector3(0, 0, 0), piece.transform.position);
+        Run("up");
+
         // A drag cut short by the pause goes back to its slot in the tray.
         PieceMove next = TrayPieces[1];
         Run(At("down", next.transform.position), "move 0 0", "key Escape", "up", "send PauseMenu SetActive false");
