@@ -48,13 +48,13 @@ public class PieceMove : MonoBehaviour
     }
     void OnMouseDrag()
     {
-        if (GameManager.Instance.IsGameInterruted || isDragging) return;
-        // Reparented while dragging so the piece can be drawn above the rest.
-        transform.SetParent(TempObject.transform);
+        if (GameManager.Instance.IsGameInterruted) return;
 
         // Once snapped, isDragging stays true and the piece no longer follows the pointer.
         if (!isDragging)
         {
+            // Reparented while dragging so the piece can be drawn above the rest.
+            transform.SetParent(TempObject.transform);
             PositionB = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             Vector3 mouseMove = PositionB - PositionA;
             // Moves by pointer offset from the press point, not to the pointer, so the piece does
