@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.SceneManagement;
-using STween;
+using DG.Tweening;
 
 using JigsawPuzzle;
 

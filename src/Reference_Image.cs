@@ -1,4 +1,4 @@
-using STween.Core.Easing;
+using DG.Tweening.Core.Easing;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,5 +1,0 @@
-// Stand-in for the STween tweening library: two scripts only name its namespaces. Compiled into
-// src/Game.csproj, since an empty namespace exists only in the project that declares it.
-namespace STween.Core.Easing
-{
-}
