@@ -14,9 +14,9 @@ public class CamCollider : MonoBehaviour
 
     public static Bounds OrthographicBounds()
     {
-        // Float casts avoid integer division, which would truncate an aspect such as 1080/1920 to
-        // 0.
-        float screenAspect = (float)Screen.width / (float)Screen.height;
+        // The float cast avoids integer division, which would truncate an aspect such as 1080/1920
+        // to 0.
+        float screenAspect = (float)Screen.width / Screen.height;
         float cameraHeight = Camera.main.orthographicSize * 2f;
         return new Bounds(
             Camera.main.transform.position,

@@ -153,7 +153,6 @@ public class GridPuzzleManager : MonoBehaviour
 
         gridLayout = GridParents[gridType - 3].GetComponent<GridLayoutGroup>();
         gridLayout.constraintCount = (int)gridPuzzleType;
-        var grid_2DRect = GridParents[gridType - 3].GetComponent<RectTransform>();
 
         //Creating Sprites
         if (rectSize.x != rectSize.y)

@@ -25,7 +25,6 @@ public class PieceMove : MonoBehaviour
     public Transform Spawnparent;
     void Start()
     {
-        rt = GetComponent(typeof(RectTransform)) as RectTransform;
         rt = GetComponent<RectTransform>();
         TempObject = GameObject.Find("TempObject");
         startPos = transform.position;

@@ -46,7 +46,6 @@ public class Spawner : MonoBehaviour
         // null value.
         Instance = this;
 
-        shapeNames = new string[30];
         shapeNames = Shapes.ShapeNames;
         Sprite shape; Sprite Shadow; Sprite placeHolder;
 

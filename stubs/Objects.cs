@@ -117,7 +117,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObject.components.FirstOrDefault(type.IsInstanceOfType);
         public bool CompareTag(string tag) => gameObject.CompareTag(tag);
     }
 
