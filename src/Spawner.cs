@@ -121,9 +121,9 @@ public class Spawner : MonoBehaviour
     public void CheckPosition()
     {
      
-        // Exactly three parents are checked regardless of numOfObject, and each must hold exactly
-        // two children: the slot and a placed shape.
-        for (int i = 0; i < 3; i++)
+        // Each of the numOfObject parents must hold exactly two children: the slot and a placed
+        // shape.
+        for (int i = 0; i < numOfObject; i++)
         {
             if (EmptyObjects.GetChild(i).childCount != 2)
             {

@@ -54,8 +54,8 @@ public class UI_Manager : PuzzleUtiliy
         PlayerPrefs.SetFloat(SFX, SFXSlider.value);
         // Slider 0..1 maps to decibels as log10(v)*20: 1 gives 0 dB, 0.1 gives -20 dB; the clamp
         // to 0.0001 stops log of zero and sets the floor at -80 dB.
-        GameManager.Instance.audioMixer.SetFloat("musicParam", Mathf.Log10(Mathf.Clamp(MusicSlider.value, 0.0001f, 1f)) * 80 / 4 + 0);
-        GameManager.Instance.audioMixer.SetFloat("sfxParam", Mathf.Log10(Mathf.Clamp(SFXSlider.value, 0.0001f, 1f)) * 80 / 4 + 0);
+        GameManager.Instance.audioMixer.SetFloat("musicParam", Mathf.Log10(Mathf.Clamp(MusicSlider.value, 0.0001f, 1f)) * 20);
+        GameManager.Instance.audioMixer.SetFloat("sfxParam", Mathf.Log10(Mathf.Clamp(SFXSlider.value, 0.0001f, 1f)) * 20);
     }
     public void vibrationSwitch()
     {
