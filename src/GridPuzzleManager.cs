@@ -85,7 +85,7 @@ public class GridPuzzleManager : MonoBehaviour
         Invoke("Victory", 0.5f);
     }
 
-    private void shuffle_1()
+    private void Shuffle()
     {
         List<GridPuzzlePiece> tmpList = new List<GridPuzzlePiece>();
 
@@ -199,7 +199,7 @@ public class GridPuzzleManager : MonoBehaviour
         // It carries the bottom-right tile, which appears once the puzzle is solved.
         Placeholderobj.GetComponent<Image>().sprite = GridPuzzleSprites[GridPuzzleSprites.Length - 1];
         Placeholderobj.name = "empty";
-        shuffle_1();
+        Shuffle();
 
 
 

@@ -53,7 +53,7 @@ public class GridPuzzlePiece : MonoBehaviour
     {
         if(GameManager.Instance.IsGameInterruted) return;
         print("OnMouseDown");
-        bool isSwaped = true;
+        bool isSearching = true;
         // The own collider is turned off so the rays starting inside it cannot hit it, and
         // OnMouseUp turns it back on.
         bx2D.enabled = false;
@@ -62,31 +62,31 @@ public class GridPuzzlePiece : MonoBehaviour
         // the empty cell.
         hit = CheckRayhit(transform.position, -transform.right);
 
-        if (isSwaped && hit && hit.collider.gameObject.name == "empty")
+        if (isSearching && hit && hit.collider.gameObject.name == "empty")
         {
 
 
             print("Left: " + hit.transform.gameObject.name);
-            isSwaped = false;
+            isSearching = false;
         }
 
-        if (isSwaped) hit = CheckRayhit(transform.position, transform.right);
-        if (isSwaped && hit && hit.transform.gameObject.name == "empty")
+        if (isSearching) hit = CheckRayhit(transform.position, transform.right);
+        if (isSearching && hit && hit.transform.gameObject.name == "empty")
         {
 
             print("Right: " + hit.transform.gameObject.name);
-            isSwaped = false;
+            isSearching = false;
         }
 
-        if (isSwaped) hit = CheckRayhit(transform.position, transform.up);
-        if (isSwaped && hit && hit.transform.gameObject.name == "empty")
+        if (isSearching) hit = CheckRayhit(transform.position, transform.up);
+        if (isSearching && hit && hit.transform.gameObject.name == "empty")
         {
             print("up: " + hit.transform.gameObject.name);
-            isSwaped = false;
+            isSearching = false;
         }
 
-        if (isSwaped) hit = CheckRayhit(transform.position, -transform.up);
-        if (isSwaped && hit && hit.transform.gameObject.name == "empty")
+        if (isSearching) hit = CheckRayhit(transform.position, -transform.up);
+        if (isSearching && hit && hit.transform.gameObject.name == "empty")
         {
             print("down: " + hit.transform.gameObject.name);
 

@@ -73,9 +73,9 @@ public class PieceMove : MonoBehaviour
             return;
         }
         // ShapeIndex chooses the matching pivot; it must be a valid index into PlaceHolder_Pivot.
-        Vector2 distance = spawner.PlaceHolder_Pivot[ShapeIndex].transform.position;
+        Vector2 pivotPosition = spawner.PlaceHolder_Pivot[ShapeIndex].transform.position;
         print(ShapeIndex);
-        if (Vector2.Distance(transform.position, distance) < 1f)
+        if (Vector2.Distance(transform.position, pivotPosition) < 1f)
         {
             transform.position = spawner.PlaceHolder_Pivot[ShapeIndex].transform.position;
             isDragging = true;
