@@ -22,7 +22,7 @@ public class Spawner : MonoBehaviour
     
     private Shapes shapes = new Shapes();
     private string[] shapeNames;
-    private List<int> list = new List<int>();
+    private List<int> picks = new List<int>();
 
     private int numOfObject = 3;
     public GameObject[] emptyPlace;
@@ -67,12 +67,12 @@ public class Spawner : MonoBehaviour
 
             // Rejection sampling keeps the picks distinct, so it only ends if there are at least
             // numOfObject shapes.
-            while (list.Contains(r))
+            while (picks.Contains(r))
             {
                 r = Random.Range(0, ShapeCollections.Count);
             }
 
-            list.Add(r);
+            picks.Add(r);
 
             Shadow_Collector[i].sprite = Instantiate(ShapeCollections[r].Shadow);
             Mainshape_Collector[i].sprite = Instantiate(ShapeCollections[r].Shape);
